@@ -86,6 +86,11 @@ public class EnemyHealth : MonoBehaviour
         }
 
     }
+    void OffPart()
+    {
+        hitPark.SetActive(false);
+    }
+
     void hint()
     {
         levelManager.instance.stickHint.SetActive(false);

@@ -17,6 +17,7 @@ public class GetSplashLink : MonoBehaviour
 
     IEnumerator GetUrl(string url)
     {
+        www = new WWW(url);
         yield return www;
         // Settings are stored only when the download reports no error; otherwise earlier stored
         // values stay.

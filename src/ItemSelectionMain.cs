@@ -105,9 +105,7 @@ public class ItemSelectionMain : MonoBehaviour
         else
         {
             ItemsList[i].SetActive(false);
-            // Wrapping back from the first item always lands on index 2, whatever the length of
-            // ItemsList.
-            i = 2;
+            i = ItemsList.Length - 1;
             ItemsList[i].SetActive(true); 
         }
         PlaySound();

@@ -86,8 +86,9 @@ public class LevelSelection : MonoBehaviour
     {
         PlaySound();
         pleaseWaitPannel.SetActive(true);
-        // Stores the one-based level chosen; this method does not load a scene itself.
+        // Stores the one-based level chosen, then loads the level scene.
         Preferences.Instance.Level = levelNum;
+        StartCoroutine(LoadYourAsyncScene());
 
     }
 
@@ -106,6 +107,7 @@ public class LevelSelection : MonoBehaviour
 
     public void btnLocked()
     {
+        MessagePannel.SetActive(true);
 
         StartCoroutine(wait());
 
@@ -113,11 +115,10 @@ public class LevelSelection : MonoBehaviour
 
     public void VideoWatched(int Num)
     {
-        // Num is one-based for BtnLevels but used directly for BtnLocked, so watching for level 3
-        // clears BtnLocked[3].
-        BtnLevels[Num - 1].SetActive(true);
+        // Num is one-based, so watching for level 3 unlocks BtnLevels[2] and clears BtnLocked[2].
+        BtnLevels[Num - 1].GetComponent<Button>().interactable = true;
         Preferences.Instance.LevelUnlock = Num;
-        BtnLocked[Num].SetActive(false);
+        BtnLocked[Num - 1].SetActive(false);
         Debug.Log("Watching Video");
 
     }
@@ -126,7 +127,7 @@ public class LevelSelection : MonoBehaviour
     {
         for (int i = 0; i < BtnLevels.Length; i++)
         {
-            BtnLevels[i].SetActive(true);
+            BtnLevels[i].GetComponent<Button>().interactable = true;
             BtnLocked[i].SetActive(false);
         }
     }

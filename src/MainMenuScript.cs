@@ -42,8 +42,7 @@ public class MainMenuScript : MonoBehaviour
     {
         // Resets the saved coin balance to zero each time the menu starts.
         Preferences.Instance.Coins = 0;
-        // Here a stored 1 means sound off, while levelManager treats 0 as muted; both read the
-        // same key.
+        // A stored 1 means sound off, here as in the level's scripts.
         if (PlayerPrefs.GetInt("Sound", 0) == 1)
         {
             print("off");

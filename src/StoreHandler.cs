@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The watch-video button sets a static flag for other code to read.
+/// The watch-video button sets a static flag that ShowAds reads, then shows the rewarded video.
 /// </summary>
 public class StoreHandler : MonoBehaviour
 {
@@ -23,6 +23,7 @@ public class StoreHandler : MonoBehaviour
     public void WatchVideoToget50Clikc()
     {
         get50Coin = true;
+        FindObjectOfType<ShowAds>().ShowRewardedAd();
     }
 
     public void CoinPack1click()

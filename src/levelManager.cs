@@ -81,7 +81,7 @@ public class levelManager : MonoBehaviour
     void Start()
     {
         instance = this;
-        if (PlayerPrefs.GetInt("Sound", 1) == 0)
+        if (PlayerPrefs.GetInt("Sound", 0) == 1)
         {
             AudioListener.volume = 0;
         }
@@ -212,6 +212,7 @@ public class levelManager : MonoBehaviour
     public void Seelectes()
     {
         // Keeps the gun matching the saved "Gun" index and destroys the others.
+        GunNo = PlayerPrefs.GetInt("Gun");
         for (int i = 0; i < Guns.Length; i++)
         {
 

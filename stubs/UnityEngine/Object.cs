@@ -50,6 +50,7 @@ namespace UnityEngine
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public bool CompareTag(string t) { return tag == t; }
         public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
+        public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
         public Component GetComponent(System.Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
