@@ -168,7 +168,7 @@ public static class Program
                 name = g.name + "#" + n;
             }
             s[name] = g.activeSelf ? "on" : "off";
-            if (g.transform.parent == null && !g.name.EndsWith("(Clone)") && g.transform.position != Vector3.zero)
+            if ((g.transform.parent == null || g.GetComponent<MonoBehaviour>()) && !g.name.EndsWith("(Clone)") && g.transform.position != Vector3.zero)
             {
                 s[name + ".position"] = g.transform.position.ToString();
             }

@@ -71,6 +71,7 @@ public static class Scenes
         player.GetComponent<BasicBehaviour>().playerCamera = C<ThirdPersonOrbitCam>("mainCam").transform;
         C<Animator>("mainCam");
 
+        var gm = C<GameManager>("GameManager");
         var lm = C<levelManager>("levelManager");
         lm.Levels = Many("Level", 11);
         lm.spawningPoints = Many("spawn", 11);
@@ -146,7 +147,6 @@ public static class Scenes
             point.PurchaseBox = boxes;
         }
 
-        var gm = C<GameManager>("GameManager");
         gm.totalLevels = 11;
         Wire(gm, "LevelComplete GameOver pausePanel nextButton RateUsPanel GamePlayPanel TotalCoins pauseCoins");
         var tutorial = C<TutorialScript>("TutorialScript");
