@@ -21,6 +21,7 @@ public static class Program
   hold <button> on|off                  hold a button (Sprint)
   axes <horizontal> <vertical>          hold the move stick (-1..1)
   net on|off                            the device's network
+  reset                                 clear the saved values (Preferences.Reset)
   show | help | quit";
 
     public static void Main(string[] args)
@@ -42,9 +43,15 @@ public static class Program
             }
             Console.WriteLine("> " + line.Trim());
             var before = State();
+            int loads = Engine.LoadCount;
             try
             {
                 Do(words);
+                if (Engine.LoadCount != loads)
+                {
+                    // A new scene runs its first frame before the player can tap it.
+                    Engine.Step();
+                }
             }
             catch (Exception e)
             {
@@ -67,6 +74,9 @@ public static class Program
                 break;
             case "show":
                 Show();
+                break;
+            case "reset":
+                Preferences.Instance.Reset();
                 break;
             case "wait":
                 Engine.Run(float.Parse(w[1]));

@@ -47,6 +47,7 @@ namespace UnityEngine
         /// <summary>Debug.Log, print and the addresses opened, in order.</summary>
         public static readonly List<string> Log = new List<string>();
         public static bool QuitRequested;
+        public static int LoadCount;
         public static IReadOnlyList<GameObject> Objects { get { return objects; } }
         internal static Scene Active { get { return current == null ? new Scene() : new Scene { name = current.name, buildIndex = current.index }; } }
 
@@ -373,6 +374,7 @@ namespace UnityEngine
             coroutines.Clear();
             destroys.Clear();
             current = s;
+            LoadCount++;
             loading = true;
             try
             {
