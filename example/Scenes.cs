@@ -162,7 +162,7 @@ public static class Scenes
         writer.message = new[] { "Walk to the marked point, then learn to fly.", "Stop the gunmen at the crash.", "Put out the fires.",
             "Fight them off with the bat.", "Stop the gang at the bridge.", "Clear the rooftop.", "Carry the injured to safety.",
             "Protect the police.", "Free the hostages.", "Clear the harbour.", "Beat the last gang and save the city." };
-        Wire(writer, "textComp");
+        Wire(writer, "textComp efxSource typeSound1 typeSound2");
         for (int k = 1; k <= 2; k++)
         {
             var node = C<NextNode>("coin" + k);

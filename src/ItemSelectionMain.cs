@@ -146,7 +146,7 @@ public class ItemSelectionMain : MonoBehaviour
         btnUnloack.SetActive(false);
         LockImage.SetActive(false);
         btnPlay.SetActive(true);
-        // Raises the static flag that LevelSelection polls in Update to show every level button.
+        // Raises the static flag that LevelSelection polls in Update to make every level button usable.
         LevelSelection.changeOccour = true;
         btnUnlockAll.SetActive(false);
         PlaySound();

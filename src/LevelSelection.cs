@@ -35,8 +35,8 @@ public class LevelSelection : MonoBehaviour
     public string LevelBasedScene;
 
     /// <summary>
-    /// Set from ItemSelectionMain after unlocking all; while true, every level button is shown each
-    /// frame.
+    /// Set from ItemSelectionMain after unlocking all; while true, every level button is made
+    /// usable each frame.
     /// </summary>
     public static bool changeOccour = false;
     public Text ScoreCoin;
