@@ -60,13 +60,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and sets time, input and the device back as at launch.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToList())
-            {
-                DestroyNow(g);
-            }
-            invokes.Clear();
-            coroutines.Clear();
-            destroys.Clear();
+            Empty();
             Log.Clear();
             current = pending = null;
             now = 0;
@@ -240,25 +234,29 @@ namespace UnityEngine
             objects.Add(g);
         }
 
-        internal static void Activated(GameObject g, Component only)
+        /// <summary>A component added while the scene runs wakes at once.</summary>
+        internal static void Added(Component c)
+        {
+            if (!loading && c.gameObject.inScene && c is MonoBehaviour m)
+            {
+                Wake(m);
+            }
+        }
+
+        /// <summary>An object that becomes active wakes its scripts and its active children's.</summary>
+        internal static void Activated(GameObject g)
         {
             if (loading || !g.inScene)
             {
                 return;
             }
-            foreach (var c in only != null ? new List<Component> { only } : g.components.ToList())
+            foreach (var m in g.components.OfType<MonoBehaviour>().ToList().Where(m => !m.destroyed))
             {
-                if (c is MonoBehaviour m && !m.destroyed)
-                {
-                    Wake(m);
-                }
+                Wake(m);
             }
-            if (only == null)
+            foreach (var t in g.transform.children.ToList().Where(t => t.gameObject.active))
             {
-                foreach (var t in g.transform.children.ToList().Where(t => t.gameObject.active))
-                {
-                    Activated(t.gameObject, null);
-                }
+                Activated(t.gameObject);
             }
         }
 
@@ -325,7 +323,7 @@ namespace UnityEngine
             g.transform.rotation = rotation;
             if (g.activeInHierarchy)
             {
-                Activated(g, null);
+                Activated(g);
             }
             return g;
         }
@@ -364,7 +362,8 @@ namespace UnityEngine
             return pendingOp;
         }
 
-        static void Load(SceneEntry s)
+        /// <summary>Destroys every object of the scene, with all that was pending for them.</summary>
+        static void Empty()
         {
             foreach (var g in objects.ToList())
             {
@@ -373,6 +372,11 @@ namespace UnityEngine
             invokes.Clear();
             coroutines.Clear();
             destroys.Clear();
+        }
+
+        static void Load(SceneEntry s)
+        {
+            Empty();
             current = s;
             LoadCount++;
             loading = true;

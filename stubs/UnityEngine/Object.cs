@@ -61,7 +61,7 @@ namespace UnityEngine
             components.Add(c);
             if (activeInHierarchy)
             {
-                Engine.Activated(this, c);
+                Engine.Added(c);
             }
             return c;
         }
@@ -76,7 +76,7 @@ namespace UnityEngine
             active = value;
             if (!was && activeInHierarchy)
             {
-                Engine.Activated(this, null);
+                Engine.Activated(this);
             }
             else if (was)
             {
