@@ -184,9 +184,7 @@ public class MenuTests
         Assert.True(On("BtnLocked10"));
         Assert.Equal(11, Preferences.Instance.LevelUnlock);
 
-        O("ItemSelection").SetActive(true);
-        Wait(0.02f);
-        Tap(S<ItemSelectionMain>().BtnUnlockAll);
+        Tap(Items().BtnUnlockAll);
         Assert.True(O("BtnLevel10").GetComponent<Button>().interactable);
         Assert.False(On("BtnLocked10"));
     }
@@ -195,9 +193,7 @@ public class MenuTests
     public void ItemsBrowseBothWaysAndUnlockWithCoins()
     {
         Menu();
-        O("ItemSelection").SetActive(true);
-        Wait(0.02f);
-        var items = S<ItemSelectionMain>();
+        var items = Items();
         Tap(items.btnPrev);
         Assert.True(On("Item3") && !On("Item0"));
         Assert.True(On("LockImage") && Text("Price") == "2000");
@@ -225,9 +221,7 @@ public class MenuTests
     public void UnlockAllShowsEveryItemPlayable()
     {
         Menu();
-        O("ItemSelection").SetActive(true);
-        Wait(0.02f);
-        var items = S<ItemSelectionMain>();
+        var items = Items();
         Tap(items.BtnUnlockAll);
         Tap(items.btnNext);
         Assert.True(On("btnPlay") && !On("LockImage") && Preferences.Instance.UnlockedAll == 1);

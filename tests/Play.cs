@@ -49,6 +49,14 @@ static class Play
         Tap(() => S<levelManager>().Story());
     }
 
+    /// <summary>Opens the item panel as the menu does: into the store and back.</summary>
+    public static ItemSelectionMain Items()
+    {
+        Tap(S<MainMenuScript>().StoreClick);
+        Tap(S<MainMenuScript>().BackFromStore);
+        return S<ItemSelectionMain>();
+    }
+
     /// <summary>A tap on a button, then the frame it happens in.</summary>
     public static void Tap(System.Action handler)
     {
