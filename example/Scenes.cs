@@ -180,7 +180,7 @@ public static class Scenes
         C<hitplayer>("hitplayer");
         C<MyIAPManager>("MyIAPManager");
         C<ShowAds>("ShowAds");
-        foreach (var name in "GunPanel coin1 coin2 hose pickUp HitPoint EnemyHit ParticleDestroy hitplayer destinationPoint fire1 fire2".Split(' '))
+        foreach (var name in "GunPanel coin1 coin2 hose pickUp HitPoint EnemyHit ParticleDestroy hitplayer destinationPoint".Split(' '))
         {
             C<BoxCollider>(name);
         }
