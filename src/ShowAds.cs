@@ -32,7 +32,9 @@ public class ShowAds : MonoBehaviour
         }
         else
         {
-            levelManager.instance.LevelSkipSuccess();
+            // Found like GunSelection: on level 1 the tutorial disables levelManager before its
+            // Start sets instance.
+            FindObjectOfType<levelManager>().LevelSkipSuccess();
         }
     }
 }

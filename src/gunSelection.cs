@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 
 /// <summary>
 /// Shows one gun at a time, indexed by count. Ownership is stored per gun in "Gun"+index (1 means
-/// owned), and the balance in "coins".
+/// owned); the balance is Preferences' Coins, as every other script keeps it.
 /// </summary>
 public class GunSelection : MonoBehaviour
 {
@@ -53,7 +53,7 @@ public class GunSelection : MonoBehaviour
         // Gun 0 is always marked owned, so at least one gun can always be played.
         PlayerPrefs.SetInt("Gun" + 0, 1);
         Guns[count].SetActive(true);
-        coin.text = PlayerPrefs.GetInt("coins").ToString();
+        coin.text = Preferences.Instance.Coins.ToString();
         Guns[count].SetActive(true);
         if (!PlayerPrefs.HasKey("Sound"))
             PlayerPrefs.SetInt("Sound", 0);
@@ -103,10 +103,13 @@ public class GunSelection : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        coin.text = PlayerPrefs.GetInt("coins").ToString();
+        coin.text = Preferences.Instance.Coins.ToString();
         if (PlayerPrefs.GetInt("Purchase") == 1)
         {
             UnlockButton.SetActive(false);
+            // The paid product 0, bought here or from the menu, owns every gun.
+            for (int i = 0; i < Guns.Length; i++)
+                PlayerPrefs.SetInt("Gun" + i, 1);
         }
 
         // An arrow shows only when there is a gun in that direction. With 3 guns, count 2 hides
@@ -147,7 +150,7 @@ public class GunSelection : MonoBehaviour
     {
         // A price equal to the balance is allowed and leaves 0 coins. Otherwise Nomoney shows for
         // 2 seconds.
-        if (Prices[no] > PlayerPrefs.GetInt("coins"))
+        if (Prices[no] > Preferences.Instance.Coins)
         {
             Nomoney.SetActive(true);
             Invoke("DeActive", 2f);
@@ -155,9 +158,9 @@ public class GunSelection : MonoBehaviour
         else
         {
             // For example, 50 coins and a price of 30 leave 20 coins, and "Gun"+no becomes 1.
-            PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - Prices[no]);
+            Preferences.Instance.Coins = Preferences.Instance.Coins - Prices[no];
             PlayerPrefs.SetInt("Gun" + no, 1);
-            coin.text = PlayerPrefs.GetInt("coins").ToString();
+            coin.text = Preferences.Instance.Coins.ToString();
 
         }
     }
@@ -173,8 +176,8 @@ public class GunSelection : MonoBehaviour
     public void OnRewardCoinSuccess()
     {
         // Adds OnRewardCoin, 10 by default, so 20 coins become 30.
-        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + OnRewardCoin);
-        coin.text = PlayerPrefs.GetInt("coins").ToString();
+        Preferences.Instance.Coins = Preferences.Instance.Coins + OnRewardCoin;
+        coin.text = Preferences.Instance.Coins.ToString();
         Debug.Log("Reward Received");
     }
 

@@ -21,13 +21,16 @@ public class CombatTests
         Assert.True(On("Gun1") && !On("Gun0") && On("PurchaseBox1"));
         Tap(() => store.PurchaseCar(1));
         Assert.True(On("Nomoney") && PlayerPrefs.GetInt("Gun1") == 0);
-        PlayerPrefs.SetInt("coins", 100);
+        Preferences.Instance.Coins = 100;
         Tap(() => store.PurchaseCar(1));
-        Assert.Equal(0, PlayerPrefs.GetInt("coins"));
         Assert.Equal(1, PlayerPrefs.GetInt("Gun1"));
         Assert.True(On("play") && !On("PurchaseBox1"));
         Tap(store.WatchVideo);
-        Assert.Equal(10, PlayerPrefs.GetInt("coins"));
+        for (int i = 0; i < 5; i++)
+        {
+            Touch("HitPoint", "Enemy2_1");
+        }
+        Assert.Equal(20, Preferences.Instance.Coins);
 
         Tap(store.PlayClick);
         Assert.True(On("Gun1") && O("Gun0") == null && O("Gun2") == null);

@@ -238,6 +238,10 @@ public class LevelTests
         Assert.Equal("Level", SceneManager.GetActiveScene().name);
         Wait(2.02f);
         Assert.True(On("Level4") && !On("Level3"));
+        levelManager.instance = null;   // as in a run whose first level is 1, where it is never set
+        Level(1);
+        Tap(S<levelManager>().OnLevelSkip);
+        Assert.Equal(2, Preferences.Instance.Level);
     }
 
     [Fact]

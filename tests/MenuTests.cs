@@ -131,6 +131,9 @@ public class MenuTests
         Tap(S<GunSelection>().UnlockAll);
         Assert.Equal(1, PlayerPrefs.GetInt("Purchase"));
         Assert.False(On("UnlockButton"));
+        Tap(S<GunSelection>().RightClick);
+        Tap(S<GunSelection>().RightClick);
+        Assert.True(On("play") && !On("PurchaseBox2"));
         Load("MainMenu");
         Assert.Equal(1, Preferences.Instance.AdsRemoved);
         Assert.False(On("BtnRemoveAds"));
