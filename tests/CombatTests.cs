@@ -23,9 +23,11 @@ public class CombatTests
         Assert.True(On("Nomoney") && PlayerPrefs.GetInt("Gun1") == 0);
         Preferences.Instance.Coins = 100;
         Tap(() => store.PurchaseCar(1));
+        Assert.Equal(0, Preferences.Instance.Coins);
         Assert.Equal(1, PlayerPrefs.GetInt("Gun1"));
         Assert.True(On("play") && !On("PurchaseBox1"));
         Tap(store.WatchVideo);
+        Assert.Equal(10, Preferences.Instance.Coins);
         for (int i = 0; i < 5; i++)
         {
             Touch("HitPoint", "Enemy2_1");
