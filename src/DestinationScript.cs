@@ -43,9 +43,9 @@ public class DestinationScript : MonoBehaviour
         
         if(other.CompareTag("Player"))
         {
-            // Only the particle component is destroyed, so the trigger collider on this object
-            // stays active.
+            // The goal's collider is switched off so that the sequence runs once.
             Destroy(GetComponent<ParticleSystem>());
+            GetComponent<Collider>().enabled = false;
             P1.SetActive(false);
             P2.SetActive(false);
             P3.SetActive(false);

@@ -40,8 +40,9 @@ public class MainMenuScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Resets the saved coin balance to zero each time the menu starts.
-        Preferences.Instance.Coins = 0;
+        // Seeds the saved coin balance with zero on a fresh install; a saved balance is kept.
+        if (!PlayerPrefs.HasKey("coins"))
+            Preferences.Instance.Coins = 0;
         // A stored 1 means sound off, here as in the level's scripts.
         if (PlayerPrefs.GetInt("Sound", 0) == 1)
         {

@@ -17,8 +17,11 @@ public class ParticleDestroy : MonoBehaviour
     {
         if (other.gameObject.tag == "Enemy")
         {
-            // Trigger contact deals 100 damage at the enemy's own position.
-            other.gameObject.GetComponent<EnemyHealth>().EnemyDamageValue(other.transform.position, 100);
+            if (other.gameObject.GetComponent<EnemyHealth>())
+            {
+                // Trigger contact deals 100 damage at the enemy's own position.
+                other.gameObject.GetComponent<EnemyHealth>().EnemyDamageValue(other.transform.position, 100);
+            }
         }
     }
     public void OnCollisionEnter(Collision other)

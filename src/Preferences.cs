@@ -57,8 +57,8 @@ public class Preferences
         _unlockedItems = PlayerPrefs.GetString("unlockedItems", "0");
         _itemselected = PlayerPrefs.GetInt("itemselected", 0);
         _unlockedAll = PlayerPrefs.GetInt("unlockedAll", 0);
-        _freeModeVideo = PlayerPrefs.GetInt("freeModeVideo", 0);
-        // AdsRemoved shares the "freeModeVideo" key, so both values read the same stored number.
+        _freeModeVideo = PlayerPrefs.GetInt("freeMode", 0);
+        // AdsRemoved is stored under the "freeModeVideo" key; FreeModeVideo has a key of its own.
         _adsRemoved = PlayerPrefs.GetInt("freeModeVideo", 0);
 
 
@@ -74,9 +74,7 @@ public class Preferences
         PlayerPrefs.SetString("unlockedItems", _unlockedItems);
         PlayerPrefs.SetInt("itemselected", _itemselected);
         PlayerPrefs.SetInt("unlockedAll", _unlockedAll);
-        PlayerPrefs.SetInt("freeModeVideo", _freeModeVideo);
-        // Written after FreeModeVideo under the same key, so the ads flag is the value that ends
-        // up stored.
+        PlayerPrefs.SetInt("freeMode", _freeModeVideo);
         PlayerPrefs.SetInt("freeModeVideo", _adsRemoved);
         PlayerPrefs.Save();
     }

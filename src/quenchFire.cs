@@ -20,20 +20,25 @@ public class quenchFire : MonoBehaviour
         if (other.CompareTag("fireoff"))
         {
             others = other.gameObject;
-            StartCoroutine("particleOff");
+            StartCoroutine(particleOff(others));
         }
     }
 
 
 
 
-    IEnumerator particleOff()
+    IEnumerator particleOff(GameObject others)
     {
         print("indide co");
         
         // Each fire keeps burning for four seconds after the player reaches it.
         yield return new WaitForSeconds(4f);
         print("indide inner");
+        // A fire reached again before it went out is counted once.
+        if (!others.activeSelf)
+        {
+            yield break;
+        }
         part++;
         others.SetActive(false);
         others = null;

@@ -154,6 +154,9 @@ public class LevelTests
         Wait(5f);
         Assert.True(On("FindDes") && On("PartDes") && On("joyStick") && !On("otherhand"));
         Assert.True(O("PartDes").GetComponent<MapMarker>().enabled);
+
+        Touch("Player", "destinationPoint");
+        Assert.True(On("joyStick") && S<MoveBehaviour>().enabled);
     }
 
     [Fact]
@@ -174,14 +177,19 @@ public class LevelTests
         Touch("Player", "hose");
         Assert.True(Anim("Player", "waterrifle") && On("extuisgPoint") && !On("hose"));
         Touch("Player", "fire1");
-        Wait(3.9f);
+        Wait(1f);
+        Touch("Player", "fire1");
+        Wait(1f);
+        Touch("Player", "fire2");
+        Wait(1.9f);
         Assert.True(On("fire1"));
         Wait(0.2f);
         Assert.False(On("fire1"));
-        Assert.False(On("signPart"));
-        Touch("Player", "fire2");
-        Wait(4.1f);
-        Assert.True(On("signPart") && !Anim("Player", "waterrifle"));
+        // The fire reached twice counts once; the other still burns.
+        Wait(1f);
+        Assert.True(On("fire2") && !On("signPart"));
+        Wait(1f);
+        Assert.True(On("signPart") && !On("fire2") && !Anim("Player", "waterrifle"));
         Assert.Null(O("waterTang").transform.parent);
         Assert.NotNull(O("waterTang").GetComponent<Rigidbody>());
     }
@@ -267,10 +275,12 @@ public class LevelTests
         Preferences.Instance.LevelUnlock = 4;
         Preferences.Instance.UnlockedItems = "0,2";
         PlayerPrefs.SetInt("Gun", 2);
+        Preferences.Instance.FreeModeVideo = 1;
         Load("Level");
         Load("MainMenu");
         Assert.Equal(4, Preferences.Instance.LevelUnlock);
         Assert.Equal("0,2", PlayerPrefs.GetString("unlockedItems"));
+        Assert.True(PlayerPrefs.GetInt("freeMode") == 1 && PlayerPrefs.GetInt("freeModeVideo") == 0);
         Preferences.Instance.Reset();
         Assert.Equal(1, Preferences.Instance.LevelUnlock);
         Assert.Equal("0", Preferences.Instance.UnlockedItems);

@@ -16,8 +16,8 @@ public class MenuTests
         PlayerPrefs.SetInt("Sound", 1);
         Preferences.Instance.AdsRemoved = 1;
         Load("MainMenu");
-        Assert.Equal(0, Preferences.Instance.Coins);
-        Assert.Equal("0", Text("TotalCoins"));
+        Assert.Equal(70, Preferences.Instance.Coins);
+        Assert.Equal("70", Text("TotalCoins"));
         Assert.True(On("SoundOffobj") && !On("SoundONobj"));
         Assert.Equal(0f, AudioListener.volume);
         Assert.False(On("BtnRemoveAds"));
